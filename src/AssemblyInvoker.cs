@@ -42,6 +42,7 @@ namespace ReportingTool
 						{
 							m_assemblyClassType = null;
 							validNumClassesFound = false;
+							break;
 						}
 						else
 						{
