@@ -11,7 +11,6 @@ using ATSIICore;
 using ATSIICore.Database;
 using GenericGUI;
 using XRite.ColorEnumerations;
-using XRite.Utility.Application;
 using XRite.Utility.DB;
 using XRite.Utility.IniFile;
 using XRite.Utility.PercentComplete;
@@ -32,8 +31,7 @@ namespace XRite.Utility.DB
 			{
 				if (s_connection == null)
 				{
-					INIFileFactory iniFileFactory = new INIFileFactory(new FileLocationHelper(false, EApplicationType.AmianthusZC, false));
-					NpgsqlConnection connection = new NpgsqlConnection(ATSIIAppsHelper.GetDatabaseConnectionString(iniFileFactory, new ApplicationTypeModel().ApplicationType));
+					NpgsqlConnection connection = new NpgsqlConnection(ATSIIAppsHelper.GetDatabaseConnectionString());
 					connection.Open();
 					s_connection = connection;
 				}
@@ -117,6 +115,14 @@ namespace ATSIICore
 		{
 			return iniFileFactory.Get("Database", "ConnectionString");
 		}
+
+		/// <summary>
+		/// The connection string of the settings in the program's folder.
+		/// </summary>
+		internal static string GetDatabaseConnectionString()
+		{
+			return INIFileFactory.Read("Database", "ConnectionString");
+		}
 	}
 }
 
@@ -147,8 +153,7 @@ namespace ATSIICore.Database
 		/// </summary>
 		public void InitDatabase(string databaseName)
 		{
-			INIFileFactory iniFileFactory = new INIFileFactory(new FileLocationHelper(false, EApplicationType.AmianthusZC, false));
-			NpgsqlConnectionStringBuilder builder = new NpgsqlConnectionStringBuilder(ATSIIAppsHelper.GetDatabaseConnectionString(iniFileFactory, new ApplicationTypeModel().ApplicationType));
+			NpgsqlConnectionStringBuilder builder = new NpgsqlConnectionStringBuilder(ATSIIAppsHelper.GetDatabaseConnectionString());
 			builder.Database = databaseName;
 			NpgsqlConnection connection = new NpgsqlConnection(builder.ConnectionString);
 			connection.Open();
