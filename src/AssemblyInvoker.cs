@@ -26,8 +26,19 @@ namespace ReportingTool
 			AppDomain newDomain = AppDomain.CreateDomain("IsValidAssembly");
 			// The assembly is loaded into the current domain, not newDomain, so unloading
 			// newDomain does not release it.
-			Assembly reportAssembly = Assembly.LoadFile(reportAssemblyPath);
-			Type[] assemblyClassTypes = reportAssembly.GetTypes();
+			Assembly reportAssembly;
+			Type[] assemblyClassTypes;
+			try
+			{
+				reportAssembly = Assembly.LoadFile(reportAssemblyPath);
+				assemblyClassTypes = reportAssembly.GetTypes();
+			}
+			catch (Exception exception) when (exception is BadImageFormatException || exception is ReflectionTypeLoadException)
+			{
+				// A native DLL, or one whose dependencies are missing, is not a report.
+				AppDomain.Unload(newDomain);
+				return false;
+			}
 
 			foreach (Type assemblyClassType in assemblyClassTypes)
 			{

@@ -25,6 +25,9 @@ namespace ReportingTool.Tests
 			Harness.Compile(directory, "three.dll", Harness.Report("One", "One") + Harness.Report("Two", "Two") + Harness.Report("Three", "Three"));
 			Harness.Compile(directory, "plain.dll", "public class Plain {}");
 			Harness.Compile(directory, "g7.dll", Harness.Report("G7", "G7 Report"));
+			File.WriteAllText(Path.Combine(directory, "native.dll"), "MZ");
+			string dependency = Harness.Compile(Harness.NewReportDirectory(), "dependency.dll", "public class Base {}");
+			Harness.Compile(directory, "missing.dll", "public class Missing : Base {}", dependency);
 
 			using (var form = Harness.Open(directory, Harness.ProgramSettings, new RecordingShower()))
 			{
