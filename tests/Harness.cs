@@ -77,10 +77,10 @@ namespace ReportingTool.Tests
 			       + " public void Run(System.Windows.Forms.Form owner) { System.AppDomain.CurrentDomain.SetData(\"ran\", owner); } }";
 		}
 
-		public static string Compile(string directory, string fileName, string source, string reference = "System.dll")
+		public static string Compile(string directory, string fileName, string source, params string[] references)
 		{
 			string path = Path.Combine(directory, fileName);
-			CompilerParameters parameters = new CompilerParameters(new[] { reference, "System.dll", "System.Windows.Forms.dll", typeof(XRite.Utility.Reporting.IReport).Assembly.Location }, path);
+			CompilerParameters parameters = new CompilerParameters(new[] { "System.dll", "System.Windows.Forms.dll", typeof(XRite.Utility.Reporting.IReport).Assembly.Location }.Concat(references).ToArray(), path);
 			CompilerResults results = new CSharpCodeProvider().CompileAssemblyFromSource(parameters, source);
 			Assert.False(results.Errors.HasErrors, string.Join("\n", results.Errors.Cast<CompilerError>()));
 			return path;
