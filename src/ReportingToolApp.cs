@@ -66,7 +66,7 @@ namespace ReportingTool
 				ATSIIAppsHelper.LoadCultureSettings(ats2IniFile);
 
 				FrmSplashScreen frmSplashScreen = new FrmSplashScreen();
-				frmSplashScreen.Icon = (Icon)iconFactory.GetReportingToolIcon();
+				frmSplashScreen.Icon = iconFactory.GetReportingToolIcon();
 				
 				if (commandLineParser.DisplaySplashScreen())
 				{
@@ -82,8 +82,7 @@ namespace ReportingTool
 					return;
 				}
 
-				FrmReportingTool frmReportingTool = new FrmReportingTool { Icon = (Icon)iconFactory.GetReportingToolIcon() };
-				FrmReportingTool mainForm = frmReportingTool;
+				FrmReportingTool mainForm = new FrmReportingTool { Icon = iconFactory.GetReportingToolIcon() };
 				// The loader gets the main form before the about box is created from authenticated
 				// registration data.
 				loader.SetForm(mainForm);
@@ -93,12 +92,10 @@ namespace ReportingTool
 
 				// Reports are searched in the working directory, so launching from another folder
 				// changes which plug-ins are found; e.g. C:\App gives C:\App\Reports.
-				System.Text.StringBuilder	reportDirectory = new System.Text.StringBuilder(System.IO.Directory.GetCurrentDirectory());
-				reportDirectory.Append("\\");
-				reportDirectory.Append("Reports");
+				string reportDirectory = System.IO.Directory.GetCurrentDirectory() + "\\Reports";
 
 				ModelReportingTool modelReportingTool = new ModelReportingTool(
-					reportDirectory.ToString(),
+					reportDirectory,
 					new DatabaseConnectionChangerFactory(),
 					configurationSettings);
 
