@@ -13,7 +13,8 @@ namespace ReportingTool
 	/// all setup, including the initial report scan.
 	/// </summary>
 	public class ControllerReportingTool
-	{private class ChangeDatabaseLongTask : ILongTask
+	{
+		private class ChangeDatabaseLongTask : ILongTask
 		{
 			private  ModelReportingTool m_modelReportingTool;
 			private string m_strDatabaseName;
@@ -129,12 +130,12 @@ namespace ReportingTool
 			{
 				foreach (FileInfo fiReport in dirReport.GetFiles("*.dll"))
 				{
-					System.Text.StringBuilder	assemblyNameWithPath = new System.Text.StringBuilder(GetReportNameWithPath(fiReport.Name));
+					string assemblyNameWithPath = GetReportNameWithPath(fiReport.Name);
 					// IsValidAssembly sets AssemblyClassType as a side effect, so it must be read
 					// immediately after this call and before any other validation.
-					if(_assemblyInvoker.IsValidAssembly(assemblyNameWithPath.ToString(), ApplicationOptions.IsDensityOnly()))
+					if(_assemblyInvoker.IsValidAssembly(assemblyNameWithPath, ApplicationOptions.IsDensityOnly()))
 					{
-						_modelReportingTool.AddAssemblyInfo(assemblyNameWithPath.ToString(), _assemblyInvoker.AssemblyClassType);
+						_modelReportingTool.AddAssemblyInfo(assemblyNameWithPath, _assemblyInvoker.AssemblyClassType);
 					}
 				}
 				// if the user selected directory DOES NOT contain any valid report DLLs, inform the user
@@ -185,9 +186,9 @@ namespace ReportingTool
 					// Update the Current DB on the view as a database connection change was made
 					_frmReportingTool.DatabaseConnectionName = selectedDatabaseConnection;
 				}
-				catch (Exception exec)
+				catch (Exception ex)
 				{
-					_shower.PopupErrorMessageBox(exec);
+					_shower.PopupErrorMessageBox(ex);
 				}
 			}
 		}
