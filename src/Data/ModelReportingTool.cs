@@ -69,11 +69,11 @@ namespace ReportingTool.Data
 			m_assemblyNameToAssemblyTypeMap.Add(strAssemblyName, assemblyClassType);
 
 			// Instantiates the report only to ask its display name; the name must be a string.
-			object strReportName = assemblyClassType.GetMethod("GetName").Invoke(Activator.CreateInstance(assemblyClassType), null);
+			string strReportName = (string) assemblyClassType.GetMethod("GetName").Invoke(Activator.CreateInstance(assemblyClassType), null);
 
-			if (ReportAllowed((String) strReportName))
+			if (ReportAllowed(strReportName))
 			{
-				Reports.Add((String) strReportName);
+				Reports.Add(strReportName);
 				// Two assemblies with the same display name throw here, after the first was
 				// already added to Reports.
 				m_reportNameToAssemblyNameMap.Add(strReportName, strAssemblyName);
