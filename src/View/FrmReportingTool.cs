@@ -66,8 +66,7 @@ namespace ReportingTool.View
 				// adding report items to the list 
 				foreach (string strReport in reports)
 				{
-					ListBoxItem lstbxitm = new ListBoxItem(strReport);
-					_lstbxReports.AddItem(lstbxitm);
+					_lstbxReports.AddItem(new ListBoxItem(strReport));
 				}
 			});
 		}
