@@ -26,12 +26,10 @@ namespace ReportingTool
 			AppDomain newDomain = AppDomain.CreateDomain("IsValidAssembly");
 			// The assembly is loaded into the current domain, not newDomain, so unloading
 			// newDomain does not release it.
-			Assembly reportAssembly;
 			Type[] assemblyClassTypes;
 			try
 			{
-				reportAssembly = Assembly.LoadFile(reportAssemblyPath);
-				assemblyClassTypes = reportAssembly.GetTypes();
+				assemblyClassTypes = Assembly.LoadFile(reportAssemblyPath).GetTypes();
 			}
 			catch (Exception exception) when (exception is BadImageFormatException || exception is ReflectionTypeLoadException)
 			{
